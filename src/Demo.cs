@@ -2,10 +2,8 @@ using Dynamicweb.Analytics.Leads.LeadsStatistic;
 using Dynamicweb.Core;
 using Dynamicweb.Core.UI;
 using Dynamicweb.Environment;
-using Dynamicweb.Extensibility.AddIns;
 using Dynamicweb.Management.Actions;
 using Dynamicweb.Management.Demo.Widgets;
-using Dynamicweb.Security.UserManagement;
 using Dynamicweb.SmartSearch;
 using Dynamicweb.SystemTools;
 using Dynamicweb.UI.Elements;
@@ -20,6 +18,7 @@ using System.Linq;
 using System.Web.Mvc;
 using System.Xml.Linq;
 using Action = Dynamicweb.Core.UI.Actions.Action;
+using Icons = Dynamicweb.Core.UI.Icons;
 
 namespace Dynamicweb.Management.Demo
 {
