@@ -160,6 +160,7 @@ namespace Dynamicweb.Content
 {
     public static class Extensions
     {
+        // The stand-in's locator holds no services: every paragraph service reads the one database.
         public static ParagraphService GetParagraphService(ServiceLocator locator)
         {
             return new ParagraphService();
