@@ -30,7 +30,8 @@ namespace Example
             {
                 var parts = url.Split(new[] { '?' }, 2);
                 var path = parts[0].TrimEnd('/');
-                var query = HttpUtility.ParseQueryString(parts.Length > 1 ? parts[1] : "");
+                var queryString = parts.Length > 1 ? parts[1] : "";
+                var query = HttpUtility.ParseQueryString(queryString);
                 if (path == NavigatorController.Path)
                 {
                     return ShowNavigator(query, output);
@@ -41,7 +42,7 @@ namespace Example
                 var action = inArea ? FindAction(path.Substring(prefix.Length).TrimStart('/')) : null;
                 if (action != null)
                 {
-                    return ShowAction(action, parts.Length > 1 ? parts[1] : "", output);
+                    return ShowAction(action, queryString, output);
                 }
 
                 output.WriteLine($"{url}: a page of the platform itself; this add-in does not serve it.");
