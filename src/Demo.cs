@@ -284,7 +284,7 @@ namespace Dynamicweb.Management.Demo
                 },
                 new Node
                 {
-                    Id = "PCM-EcommerceWorkspace",
+                    Id = "PCM-Workspace",
                     Title = "Ecommerce workspace - Later",
                     Icon = Icons.KnownIcon.AppleiOS,
                     DefaultAction = new OpenScreenAction("/Admin/Examples/PCMWorkspace.aspx")
@@ -298,7 +298,7 @@ namespace Dynamicweb.Management.Demo
                 },
                 new Node
                 {
-                    Id = "PCM-VisualRepositories",
+                    Id = "PCM-Query",
                     Title = "Query",
                     Icon = Icons.KnownIcon.Repository,
                     DefaultAction = new OpenScreenAction("/Admin/Examples/PCMQuery.aspx")
@@ -319,21 +319,21 @@ namespace Dynamicweb.Management.Demo
                 },
                 new Node
                 {
-                    Id = "PCM-ProductlistTables",
+                    Id = "PCM-ProductlistTablesVert",
                     Title = "Productlist tableview vert",
                     Icon = Icons.KnownIcon.Database,
                     DefaultAction = new OpenScreenAction("/Admin/Examples/PCMListTablesVert.aspx")
                 },
                 new Node
                 {
-                    Id = "PCM-ProductlistTables",
+                    Id = "PCM-ProductlistTablesGoals",
                     Title = "Productlist tableview Goals",
                     Icon = Icons.KnownIcon.PaperPlaneO,
                     DefaultAction = new OpenScreenAction("/Admin/Examples/PCMListTablesGoals.aspx")
                 },
                 new Node
                 {
-                    Id = "PCM-ProductlistTables",
+                    Id = "PCM-ProductlistTablesVertGoals",
                     Title = "Productlist tableview vert Goals",
                     Icon = Icons.KnownIcon.PaperPlaneO,
                     DefaultAction = new OpenScreenAction("/Admin/Examples/PCMListTablesVertGoals.aspx")
