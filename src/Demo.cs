@@ -493,9 +493,9 @@ namespace Dynamicweb.Management.Demo
             };
         }
 
-        IEnumerable<Core.UI.Actions.Action> INavigator.GetActions(string path, IDictionary<string, string> requestParams)
+        IEnumerable<Action> INavigator.GetActions(string path, IDictionary<string, string> requestParams)
         {
-            var actions = new List<Core.UI.Actions.Action>();
+            var actions = new List<Action>();
 
             actions.Add(new AjaxAction
             {
